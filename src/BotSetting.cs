@@ -86,9 +86,10 @@ namespace WinBot
 
     // отображать дни рождения
     private int display_birthdays = 0;
-    public int Display_birthdays
+    public enum Display_Birthdays { None, Show }
+    public Display_Birthdays Display_birthdays
     {
-      get { return display_birthdays; }
+      get { return (Display_Birthdays)display_birthdays; }
     }
     // количество дней для вывода для birthday
     private int number_of_days = 7;

@@ -261,11 +261,11 @@ namespace WinBot
         /// <summary>
         /// Получить информацию о записи
         /// </summary>
-        public string View_record(bool sep_top = false, bool sep_bottom = false)
+        public string View_record(bool is_label = false, bool is_safe_phone = false)
         {
             string sep_line = "---------------------------------------------------------------";
             string result = "";
-            if (sep_top)
+            if (is_label)
                 result = sep_line + "\n";
             result += "Contact: " + Name_rec.Value;
             int dtb = Birthday_rec.Days_to_Birthday();
@@ -290,7 +290,7 @@ namespace WinBot
                 result += "\nAddress: " + Address_rec.Value;
             if (Note_rec.Value.Length > 0)
                 result += "\nNote: " + Note_rec.Value;
-            if (sep_bottom)
+            if (is_safe_phone)
                 result += "\n" + sep_line;
             return result;
         }

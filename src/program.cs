@@ -18,6 +18,11 @@ namespace WinBot {
         private Dictionary<CheckBox, bool> ControlCheck = [];
         private Dictionary<string, string> rec = null;
 
+        [STAThread]
+        static void Main() {
+            Application.Run(new Form1());
+        }
+
         public Form1() {
             InitializeComponent();
 
