@@ -361,6 +361,12 @@ namespace WinBot
 
     public bool Load_json(string filename)
     {
+      // The dictionaries load before the file is looked for, so the texts are there on the first
+      // start too, and before Set_language, which checks against them.
+      Load_setting_dict();
+      Load_message_dict();
+      Init_language();
+
       if (!File.Exists(filename))
         return false;
 
@@ -374,11 +380,7 @@ namespace WinBot
       if (botSetting == null)
         return false;
 
-      // The dictionaries load before Set_language, which checks against them. A bad stored value
-      // throws partway through, leaving the earlier settings already applied.
-      Load_setting_dict();
-      Load_message_dict();
-
+      // A bad stored value throws partway through, leaving the earlier settings already applied.
       Set_language(botSetting.settings.language);
       Set_request_details(botSetting.settings.request_details);
       Set_display_birthdays(botSetting.settings.display_birthdays);
