@@ -47,16 +47,15 @@ namespace WinBot
 
   class Name : Field
   {
-    private BotSetting _botsetting;
+    private BotSetting _botsetting = BotSetting.Instance;
 
     public Name(string name) : base(name)
     {
-      _botsetting = BotSetting.Instance;
     }
 
     /// <summary>
-    /// This runs from the base constructor, before _botsetting is assigned, so the error paths here
-    /// depend on _botsetting not being read yet on the first assignment.
+    /// This runs from the base constructor; _botsetting is set by its field initializer, which
+    /// runs before the base constructor, so the error paths can read it.
     /// </summary>
     protected override string Check_value(string value)
     {
@@ -76,12 +75,11 @@ namespace WinBot
 
   class Phone: Field
   {
-    private BotSetting _botsetting;
+    private BotSetting _botsetting = BotSetting.Instance;
 
     public Phone(string phone)
       : base(phone)
     {
-      _botsetting = BotSetting.Instance;
     }
 
     /// <summary>
@@ -114,12 +112,11 @@ namespace WinBot
 
   class Email : Field
   {
-    private BotSetting _botsetting;
+    private BotSetting _botsetting = BotSetting.Instance;
 
     public Email(string email)
       : base(email)
     {
-      _botsetting = BotSetting.Instance;
     }
 
     protected override string Get_value()
@@ -261,12 +258,11 @@ namespace WinBot
 
   class FullName : Field
   {
-    private BotSetting _botsetting;
+    private BotSetting _botsetting = BotSetting.Instance;
 
     public FullName(string value)
       : base(value)
     {
-      _botsetting = BotSetting.Instance;
     }
 
     // Verify a valid name in Latin letters
@@ -412,6 +408,10 @@ namespace WinBot
 
     public virtual void Append(string values)
     {
+      // An empty string adds nothing, as in the ValueList(string) constructor.
+      if (values.Length == 0)
+        return;
+
       // Removes all spaces, then splits on commas, so "a, b" gives two items; items are checked
       // and added one at a time, and an item that fails leaves the earlier ones added.
       string[] values_ = values.Replace(" ", "").Split(',');
@@ -485,17 +485,15 @@ namespace WinBot
 
   class Phones : ValueList
   {
-    private BotSetting _botsetting;
+    private BotSetting _botsetting = BotSetting.Instance;
     public Phones(Field value)
       : base(value)
     {
-      _botsetting = BotSetting.Instance;
     }
 
     public Phones(string value)
       : base(value)
     {
-      _botsetting = BotSetting.Instance;
     }
 
     protected override string Get_message(string key, string value)
@@ -532,17 +530,15 @@ namespace WinBot
 
   class Emails : ValueList
   {
-    private BotSetting _botsetting;
+    private BotSetting _botsetting = BotSetting.Instance;
     public Emails(Field value)
       : base(value)
     {
-      _botsetting = BotSetting.Instance;
     }
 
     public Emails(string value)
       : base(value)
     {
-      _botsetting = BotSetting.Instance;
     }
 
     protected override string Get_message(string key, string value)

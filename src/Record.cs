@@ -433,6 +433,8 @@ namespace WinBot
             string data = _botsetting.Get_param(list_params, 1, fields[1], false); // Phone
             if (key == "contact")
             {
+                Phones phones = null;
+                Emails emails = null;
                 Birthday birthday = null;
                 FullName fullname = null;
                 Address address = null;
@@ -444,12 +446,13 @@ namespace WinBot
                 {
                     try
                     {                     
+                        // Phones and emails come as comma lists, so each becomes a whole list.
                         if (i == 1)
-                            phone = new Phone(data);
+                            phones = new Phones(data);
                         else if (i == 2)
                             birthday = new Birthday(data);
                         else if (i == 3)
-                            email = new Email(data);
+                            emails = new Emails(data);
                         else if (i == 4)
                             fullname = new FullName(data);
                         else if (i == 5)
@@ -492,13 +495,12 @@ namespace WinBot
                 }
                 // Null arguments leave the matching field unchanged in Edit, so a cancelled input
                 // stops editing and keeps the fields that were not reached.
-                Edit(phone, birthday, email, fullname, address, note);
+                Edit(phones, birthday, emails, fullname, address, note);
             }
             else if ("phone email".Contains(key)) 
             {
-                // The new value is read at index 1 with the "Birthday" label fields[2] and is
-                // required.
-                string data_new = _botsetting.Get_param(list_params, 1, fields[2],  true); // new phone/email
+                // The new value follows the old one and is required.
+                string data_new = _botsetting.Get_param(list_params, 2, key == "phone" ? fields[1] : fields[3],  true); // new phone/email
                 // An empty old value means the whole list is replaced by the single new entry;
                 // otherwise only the matching entry is updated.
                 if (String.IsNullOrEmpty(data))

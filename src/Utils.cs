@@ -68,7 +68,7 @@ namespace WinBot
                         ret.Add(cur);
                         cur = "";
                     }
-                    else
+                    else if (ch != sep)
                     {
                         cur += ch;
                     }
