@@ -164,9 +164,9 @@ namespace WinBot {
                 // For change on the phone or email key the stored value from rec goes in before
                 // the new text, so the bot receives "--key name old new"; other keys send only
                 // "--key name new".
-                if (is_change && "phone email".Contains(key)) list_param.Add(Get_RecValue(key));
+                if (is_change && "phone email".Contains(key)) list_param.Add(Get_RecValue(key + "s"));
                 if (key == "phone") list_param.Add(tbPhones.Text);
-                else if (key == "birthday") list_param.Add(dtBirthdate.Text);
+                else if (key == "birthday") list_param.Add(dtBirthdate.Value.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture));
                 else if (key == "email") list_param.Add(tbEmails.Text);
                 else if (key == "fullname") list_param.Add(tbFullname.Text);
                 else if (key == "address") list_param.Add(tbAddress.Text);
@@ -175,7 +175,8 @@ namespace WinBot {
             else {
                 list_param.Add(name);
                 list_param.Add(tbPhones.Text);
-                list_param.Add(dtBirthdate.Text);
+                // An unticked BirthDate sends no date in add and the stored birthday in change.
+                list_param.Add(chBirthdate.Checked ? dtBirthdate.Value.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture) : is_change ? Get_RecValue("birthday") : "");
                 list_param.Add(tbEmails.Text);
                 list_param.Add(tbFullname.Text);
                 list_param.Add(tbAddress.Text);
@@ -220,14 +221,16 @@ namespace WinBot {
 
         private DialogResult Action_Add() {
             List<string> list_param = ["add"];
+            // With a key the name is picked in cbName, else typed in tbName.
+            string name = cbKey.Text != "" ? cbName.Text : tbName.Text;
             // A name is required before any arguments are built. Retry is returned so the form
             // stays in add mode.
-            if (tbName.Text == "") {
+            if (name == "") {
                 MessageBox.Show("Name is required!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 tbName.Focus();
                 return DialogResult.Retry;
             }
-            Action_Prepare(list_param, cbKey.Text, tbName.Text);
+            Action_Prepare(list_param, cbKey.Text, name);
 
             DialogResult dlg = Action_Execute(list_param.ToArray());
             return dlg;
@@ -729,10 +732,11 @@ namespace WinBot {
 
         private void cbName_TextChanged(object sender, EventArgs e) {
             void SetField() {
-                // rec uses the plural keys "phones" and "emails", while Action_Prepare uses the
-                // singular "phone" and "email".
+                // rec uses the plural keys "phones" and "emails"; Action_Prepare adds the "s" to
+                // the singular key when it reads the old value.
                 foreach (var kv in rec) {
-                    if (kv.Key == "birthday") dtBirthdate.Text = kv.Value;
+                    // The picker takes the stored yyyy-MM-dd as a date; no birthday shows today.
+                    if (kv.Key == "birthday") dtBirthdate.Value = kv.Value == "" ? DateTime.Now : DateTime.Parse(kv.Value, System.Globalization.CultureInfo.InvariantCulture);
                     else if (kv.Key == "phones") tbPhones.Text = kv.Value;
                     else if (kv.Key == "emails") tbEmails.Text = kv.Value;
                     else if (kv.Key == "fullname") tbFullname.Text = kv.Value;
@@ -753,9 +757,9 @@ namespace WinBot {
                 }
 
                 if (cbName.Text != "") {
-                    // rec is fetched once per operation. Set_Default clears it, and the next
-                    // operation then reloads it from the bot.
-                    if (rec == null || rec.Count == 0) {
+                    // rec is fetched once per operation, and again when another contact is
+                    // picked. Set_Default clears it, and the next operation then reloads it.
+                    if (rec == null || rec.Count == 0 || (rec["name"] != cbName.Text && cbName.Items.Contains(cbName.Text))) {
                         rec = ba.GetContact(cbName.Text);
                         SetField();
                     }
