@@ -1,0 +1,264 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace WinBot.Tests
+{
+    /// <summary>
+    /// One test a job of the window, driven through Form1's own controls and handlers.
+    /// </summary>
+    public class JobTests : Fresh
+    {
+        private static void AddContacts(Window w)
+        {
+            w.Bot.Parcer(new[] { "add", "Ann", "0631234567", "", "", "", "", "" });
+            w.Bot.Parcer(new[] { "add", "Bob", "0501234567", "1990-05-17", "", "", "", "" });
+        }
+
+        [Fact]
+        public void Start_greets_with_the_hello_text()
+        {
+            using (var w = new Window())
+                Assert.Equal(new[] { "Hello! I am your address book assistant.", "How can I help you?" }, w.Lines);
+        }
+
+        [Fact]
+        public void Start_with_display_birthdays_lists_the_birthdays_due()
+        {
+            using (var w = new Window())
+            {
+                string date = DateTime.Today.AddDays(3).AddYears(-30).ToString("yyyy-MM-dd");
+                w.Bot.Parcer(new[] { "add", "Bob", "", date, "", "", "", "" });
+                w.Bot.Parcer(new[] { "setting", "--display_birthdays", "1" });
+                w.Bot.Parcer(new[] { "save" });
+            }
+            using (var w = new Window())
+            {
+                Assert.Contains("Birthdays within 7 days:", w.Lines);
+                Assert.Contains("Contact: Bob", w.Lines);
+            }
+        }
+
+        [Fact]
+        public void Add_stores_a_contact_with_its_ticked_fields_only()
+        {
+            using (var w = new Window())
+            {
+                w.Open("btnAdd_Click");
+                w.Set("tbName", "Bob");
+                w.Tick("chPhones");
+                w.Set("tbPhones", "0501234567");
+                w.Tick("chBirthdate");
+                w.Get<DateTimePicker>("dtBirthdate").Value = new DateTime(1990, 5, 17);
+                w.Click("btnSubmit_Click");
+
+                w.Open("btnAdd_Click");
+                w.Set("tbName", "Ann");
+                w.Tick("chPhones");
+                w.Set("tbPhones", "0631234567");
+                w.Click("btnSubmit_Click");
+
+                var bob = w.Bot.GetContact("Bob");
+                Assert.Equal("+38(050)123-4567", bob["phones"]);
+                Assert.Equal("1990-05-17", bob["birthday"]);
+                Assert.Equal("", w.Bot.GetContact("Ann")["birthday"]);
+            }
+        }
+
+        [Fact]
+        public void Add_with_a_key_adds_the_field_to_the_picked_contact()
+        {
+            using (var w = new Window())
+            {
+                AddContacts(w);
+                w.Set("tbName", "Ann");
+                w.Open("btnAdd_Click", "phone");
+                w.Get<ComboBox>("cbName").SelectedItem = "Bob";
+                w.Set("tbPhones", "0671234567");
+                w.Click("btnSubmit_Click");
+
+                Assert.Equal("+38(050)123-4567, +38(067)123-4567", w.Bot.GetContact("Bob")["phones"]);
+                Assert.Equal("+38(063)123-4567", w.Bot.GetContact("Ann")["phones"]);
+            }
+        }
+
+        [Fact]
+        public void Change_of_a_phone_replaces_the_stored_one()
+        {
+            using (var w = new Window())
+            {
+                AddContacts(w);
+                w.Open("btnChange_Click", "phone");
+                w.Get<ComboBox>("cbName").SelectedItem = "Bob";
+                w.Set("tbPhones", "0661234567");
+                w.Click("btnSubmit_Click");
+
+                Assert.Equal("+38(066)123-4567", w.Bot.GetContact("Bob")["phones"]);
+            }
+        }
+
+        [Fact]
+        public void Change_with_no_key_sets_the_ticked_field_and_keeps_the_others()
+        {
+            using (var w = new Window())
+            {
+                AddContacts(w);
+                w.Open("btnChange_Click");
+                w.Get<ComboBox>("cbName").SelectedItem = "Bob";
+                w.Tick("chAddress");
+                w.Set("tbAddress", "Lviv");
+                w.Click("btnSubmit_Click");
+
+                var bob = w.Bot.GetContact("Bob");
+                Assert.Equal("Lviv", bob["address"]);
+                Assert.Equal("1990-05-17", bob["birthday"]);
+                Assert.Equal("+38(050)123-4567", bob["phones"]);
+            }
+        }
+
+        [Fact]
+        public void Delete_removes_the_picked_contact()
+        {
+            using (var w = new Window())
+            {
+                AddContacts(w);
+                w.Open("btnDelete_Click");
+                w.Get<ComboBox>("cbName").SelectedItem = "Bob";
+                w.Click("btnSubmit_Click");
+
+                Assert.Equal(new[] { "Ann" }, w.Bot.GetNameContacts());
+            }
+        }
+
+        [Fact]
+        public void Search_lists_the_matching_contacts()
+        {
+            using (var w = new Window())
+            {
+                AddContacts(w);
+                w.Click("btnSearch_Click");
+                w.Set("tbSearchMask", "(050)");
+                w.Click("btnSubmit_Click");
+
+                Assert.Contains("Contact: Bob", w.Lines);
+                Assert.DoesNotContain("Contact: Ann", w.Lines);
+            }
+        }
+
+        [Fact]
+        public void Show_lists_all_contacts_page_by_page()
+        {
+            using (var w = new Window())
+            {
+                AddContacts(w);
+                w.Bot.Parcer(new[] { "add", "Cid", "", "", "", "", "", "" });
+                w.Bot.Parcer(new[] { "setting", "--display_lines", "2" });
+                w.Open("btnShow_Click");
+                using (var answer = new Answer("OK"))
+                {
+                    w.Click("btnSubmit_Click");
+                    Assert.True(answer.Count > 0);
+                }
+
+                Assert.Contains("Contact: Ann", w.Lines);
+                Assert.Contains("Contact: Bob", w.Lines);
+                Assert.Contains("Contact: Cid", w.Lines);
+            }
+        }
+
+        [Fact]
+        public void Show_of_a_name_birthdays_or_setting_shows_just_that()
+        {
+            using (var w = new Window())
+            {
+                AddContacts(w);
+                w.Open("btnShow_Click");
+                w.Get<ComboBox>("cbName").SelectedItem = "Bob";
+                w.Click("btnSubmit_Click");
+                Assert.Contains("Contact: Bob", w.Lines);
+                Assert.DoesNotContain("Contact: Ann", w.Lines);
+
+                w.Open("btnShow_Click", "birthdays");
+                w.Get<NumericUpDown>("nudDays").Value = 365;
+                w.Click("btnSubmit_Click");
+                Assert.Contains("Birthdays within 365 days:", w.Lines);
+
+                w.Open("btnShow_Click", "setting");
+                w.Click("btnSubmit_Click");
+                Assert.Contains("display_lines = 10  - lines on a page (0-50)", w.Lines);
+            }
+        }
+
+        [Fact]
+        public void Setting_changes_the_language_and_a_flag()
+        {
+            using (var w = new Window())
+            {
+                w.Open("btnSetting_Click", "language");
+                w.Set("cbName", "ru");
+                w.Click("btnSubmit_Click");
+                w.Open("btnSetting_Click", "display_birthdays");
+                w.Tick("chOnOff");
+                w.Click("btnSubmit_Click");
+
+                Assert.StartsWith("Здравствуйте!", w.Bot.Parcer("hello"));
+                Assert.Contains("language = ru  - язык (en, ru, uk)", w.Bot.Parcer("show --setting"));
+                Assert.Equal(BotSetting.Display_Birthdays.Show, BotSetting.Instance.Display_birthdays);
+            }
+        }
+
+        [Fact]
+        public void Save_keeps_contacts_and_settings_for_the_next_start()
+        {
+            using (var w = new Window())
+            {
+                AddContacts(w);
+                w.Bot.Parcer(new[] { "setting", "--language", "uk" });
+                w.Open("btnSave_Click");
+                w.Click("btnSubmit_Click");
+            }
+            Assert.True(File.Exists(Path.Combine(Save, "AddressBook.json")));
+            typeof(BotSetting).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            using (var w = new Window())
+            {
+                Assert.Equal("Вітаю! Я ваш помічник з адресної книги.", w.Lines[0]);
+                Assert.Equal(new[] { "Ann", "Bob" }, w.Bot.GetNameContacts());
+                Assert.Equal("1990-05-17", w.Bot.GetContact("Bob")["birthday"]);
+            }
+        }
+
+        [Fact]
+        public void Help_shows_all_help_or_that_of_the_command_in_progress()
+        {
+            using (var w = new Window())
+            {
+                using (var answer = new Answer("OK"))
+                    w.Click("btnHelp_Click");
+                Assert.Contains("hello - greets you; with display_birthdays 1 also lists the birthdays due", w.Lines);
+                Assert.Contains("save [--contacts|--setting] - saves contacts and settings, or only one of them", w.Lines);
+
+                w.Click("btnSearch_Click");
+                w.Click("btnHelp_Click");
+                Assert.Equal("search <mask> - lists the contacts that hold the mask in any field", w.Lines.Where(l => l != "").Last());
+            }
+        }
+
+        [Fact]
+        public void Cancel_resets_the_panel_and_exit_says_good_bye()
+        {
+            using (var w = new Window())
+            {
+                w.Open("btnAdd_Click");
+                w.Click("btnCancel_Click");
+                Assert.Equal("Cancel", w.Lines.Last());
+                Assert.True(w.Get<Button>("btnAdd").Enabled);
+                Assert.False(w.Get<Button>("btnSubmit").Enabled);
+
+                Assert.Equal("Good bye!", w.Bot.Parcer(new[] { "exit" }));
+                Assert.False(w.Bot.interactive_mode);
+            }
+        }
+    }
+}
