@@ -220,7 +220,7 @@ namespace WinBot.Tests
                 w.Click("btnSubmit_Click");
             }
             Assert.True(File.Exists(Path.Combine(Save, "AddressBook.json")));
-            typeof(BotSetting).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            Restart();
             using (var w = new Window())
             {
                 Assert.Equal("Вітаю! Я ваш помічник з адресної книги.", w.Lines[0]);

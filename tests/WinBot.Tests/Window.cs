@@ -21,6 +21,12 @@ namespace WinBot.Tests
         protected Fresh()
         {
             if (Directory.Exists(Save)) Directory.Delete(Save, true);
+            Restart();
+        }
+
+        /// <summary>Drops the shared settings, as a new start of the program would.</summary>
+        protected static void Restart()
+        {
             typeof(BotSetting).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
     }
