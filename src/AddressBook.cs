@@ -70,8 +70,6 @@ namespace WinBot
             int is_raise = 0)
         {            
             string name = GetName(rec_name);
-            // On an empty book nothing is thrown even with is_raise -1, so callers that
-            // dereference the result get a null reference instead of the "record_no" message.
             if (this.Count > 0)
             {
                 foreach (var aRecord in this)
@@ -86,12 +84,12 @@ namespace WinBot
                         return aRecord.Value;
                     }                    
                 }
+            }
                 
-                if (is_raise == -1)
-                {
-                    throw new ArgumentException(_botsetting.Get_message("record_no")
-                        .Replace("{vname}", name));
-                }
+            if (is_raise == -1)
+            {
+                throw new ArgumentException(_botsetting.Get_message("record_no")
+                    .Replace("{vname}", name));
             }
             return null;
         }

@@ -152,9 +152,9 @@ namespace WinBot {
         /// </summary>
         private void Action_Prepare(List<string> list_param, string key, string name, bool is_change =false) {
             string Get_RecValue(string n) {
-                // A field missing from rec becomes an empty string, so the argument count stays
-                // fixed.
-                if (!rec.TryGetValue(n, out string v)) v = "";
+                // A field missing from rec, or no contact loaded, becomes an empty string, so the
+                // argument count stays fixed.
+                if (rec == null || !rec.TryGetValue(n, out string v)) v = "";
                 return v;
             }
 
@@ -535,7 +535,8 @@ namespace WinBot {
 
             cbName.Items.Clear();
             cbName.Items.AddRange(ba.GetNameContacts());
-            cbName.SelectedIndex = 0;
+            // An empty list selects nothing.
+            if (cbName.Items.Count > 0) cbName.SelectedIndex = 0;
 
             tbName.Visible = false;
             cbName.Visible = true;

@@ -133,6 +133,30 @@ namespace WinBot.Tests
         }
 
         [Fact]
+        public void Change_delete_and_add_with_a_key_on_an_empty_book_answer_and_keep_running()
+        {
+            using (var w = new Window())
+            {
+                foreach (string button in new[] { "btnChange_Click", "btnDelete_Click" })
+                {
+                    w.Open(button);
+                    Assert.Empty(w.Get<ComboBox>("cbName").Items);
+                    w.Click("btnSubmit_Click");
+                    Assert.Equal("Name is required!", w.Lines.Last());
+                    Assert.True(w.Get<Button>("btnAdd").Enabled);
+                }
+
+                w.Open("btnAdd_Click", "phone");
+                using (var answer = new Answer("OK"))
+                {
+                    w.Click("btnSubmit_Click");
+                    Assert.Equal(1, answer.Count);
+                }
+                Assert.True(w.Get<Button>("btnSubmit").Enabled);
+            }
+        }
+
+        [Fact]
         public void Search_lists_the_matching_contacts()
         {
             using (var w = new Window())

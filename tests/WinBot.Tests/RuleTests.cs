@@ -82,6 +82,7 @@ namespace WinBot.Tests
         [Fact]
         public void A_missing_contact_or_unknown_command_or_key_answers_its_message()
         {
+            Assert.Equal("Contact Bob not found!", Run("delete", "Bob"));
             Run("add", "Ann", "", "", "", "", "", "");
             Assert.Equal("Contact Bob not found!", Run("change", "--note", "Bob", "x"));
             Assert.Equal("Maybe you meant: add?", Run("ad", "Bob"));

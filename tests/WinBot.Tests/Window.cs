@@ -95,7 +95,7 @@ namespace WinBot.Tests
                 Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
                 if (dialog == null) return;
                 Count++;
-                dialog.Controls.OfType<TextBox>().First().Text = text;
+                foreach (TextBox box in dialog.Controls.OfType<TextBox>()) box.Text = text;
                 dialog.Controls.OfType<Button>().First(b => b.Text == button).PerformClick();
             };
             timer.Start();
