@@ -535,8 +535,12 @@ namespace WinBot {
 
             cbName.Items.Clear();
             cbName.Items.AddRange(ba.GetNameContacts());
-            // An empty list selects nothing.
+            // Picking the name that is already the text raises no TextChanged, so the handler is
+            // called here too and the shown contact is always loaded; an empty list selects
+            // nothing and shows no name.
+            cbName.Text = "";
             if (cbName.Items.Count > 0) cbName.SelectedIndex = 0;
+            cbName_TextChanged(cbName, EventArgs.Empty);
 
             tbName.Visible = false;
             cbName.Visible = true;

@@ -119,6 +119,31 @@ namespace WinBot.Tests
         }
 
         [Fact]
+        public void Change_after_another_operation_loads_the_first_contact_shown()
+        {
+            using (var w = new Window())
+            {
+                w.Bot.Parcer(new[] { "add", "Ann", "0631234567", "", "ann@mail.com", "", "", "" });
+                w.Bot.Parcer(new[] { "add", "Bob", "0501234567", "", "", "", "", "" });
+                foreach (string button in new[] { "btnChange_Click", "btnAdd_Click" })
+                {
+                    w.Open(button);
+                    w.Click("btnCancel_Click");
+                }
+                w.Open("btnChange_Click");
+                Assert.Equal("+38(063)123-4567", w.Get<TextBox>("tbPhones").Text);
+                w.Tick("chAddress");
+                w.Set("tbAddress", "Lviv");
+                w.Click("btnSubmit_Click");
+
+                var ann = w.Bot.GetContact("Ann");
+                Assert.Equal("+38(063)123-4567", ann["phones"]);
+                Assert.Equal("ann@mail.com", ann["emails"]);
+                Assert.Equal("Lviv", ann["address"]);
+            }
+        }
+
+        [Fact]
         public void Delete_removes_the_picked_contact()
         {
             using (var w = new Window())
