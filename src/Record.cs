@@ -501,8 +501,9 @@ namespace WinBot
             {
                 // The new value follows the old one and is required.
                 string data_new = _botsetting.Get_param(list_params, 2, key == "phone" ? fields[1] : fields[3],  true); // new phone/email
-                // An empty old value means the whole list is replaced by the single new entry;
-                // otherwise only the matching entry is updated.
+                // An empty old value means the whole list is replaced by the single new entry; the
+                // whole stored list, as the window sends it, is replaced by the new list, each item
+                // checked; otherwise only the matching entry is updated.
                 if (String.IsNullOrEmpty(data))
                 {
                     if (key == "phone")
@@ -517,6 +518,13 @@ namespace WinBot
                         Emails_lst.Clear();
                         Emails_lst.Append(email);
                     }
+                }
+                else if (data == (key == "phone" ? Phones_lst.Value : Emails_lst.Value))
+                {
+                    if (key == "phone")
+                        Edit(phone: new Phones(data_new));
+                    else
+                        Edit(email: new Emails(data_new));
                 }
                 else
                 {

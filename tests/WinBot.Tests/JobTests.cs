@@ -100,6 +100,25 @@ namespace WinBot.Tests
         }
 
         [Fact]
+        public void Change_of_the_phones_or_emails_shown_replaces_the_list()
+        {
+            using (var w = new Window())
+            {
+                w.Bot.Parcer(new[] { "add", "Bob", "0501234567, 0671112233", "", "ab@mail.com, cd@mail.com", "", "", "" });
+                w.Open("btnChange_Click", "phone");
+                w.Set("tbPhones", "+38(050)123-4567, 0669999999");
+                w.Click("btnSubmit_Click");
+                w.Open("btnChange_Click", "email");
+                w.Set("tbEmails", "ab@mail.com, ef@mail.com");
+                w.Click("btnSubmit_Click");
+
+                var bob = w.Bot.GetContact("Bob");
+                Assert.Equal("+38(050)123-4567, +38(066)999-9999", bob["phones"]);
+                Assert.Equal("ab@mail.com, ef@mail.com", bob["emails"]);
+            }
+        }
+
+        [Fact]
         public void Change_with_no_key_sets_the_ticked_field_and_keeps_the_others()
         {
             using (var w = new Window())
