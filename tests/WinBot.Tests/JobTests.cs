@@ -85,30 +85,19 @@ namespace WinBot.Tests
         }
 
         [Fact]
-        public void Change_of_a_phone_replaces_the_stored_one()
+        public void Change_of_the_phones_or_emails_shown_replaces_them()
         {
             using (var w = new Window())
             {
                 AddContacts(w);
+                w.Bot.Parcer(new[] { "add", "--phone", "Bob", "0671112233" });
+                w.Bot.Parcer(new[] { "add", "--email", "Bob", "ab@mail.com, cd@mail.com" });
                 w.Open("btnChange_Click", "phone");
                 w.Get<ComboBox>("cbName").SelectedItem = "Bob";
-                w.Set("tbPhones", "0661234567");
-                w.Click("btnSubmit_Click");
-
-                Assert.Equal("+38(066)123-4567", w.Bot.GetContact("Bob")["phones"]);
-            }
-        }
-
-        [Fact]
-        public void Change_of_the_phones_or_emails_shown_replaces_the_list()
-        {
-            using (var w = new Window())
-            {
-                w.Bot.Parcer(new[] { "add", "Bob", "0501234567, 0671112233", "", "ab@mail.com, cd@mail.com", "", "", "" });
-                w.Open("btnChange_Click", "phone");
                 w.Set("tbPhones", "+38(050)123-4567, 0669999999");
                 w.Click("btnSubmit_Click");
                 w.Open("btnChange_Click", "email");
+                w.Get<ComboBox>("cbName").SelectedItem = "Bob";
                 w.Set("tbEmails", "ab@mail.com, ef@mail.com");
                 w.Click("btnSubmit_Click");
 

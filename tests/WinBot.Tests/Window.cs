@@ -81,7 +81,8 @@ namespace WinBot.Tests
     }
 
     /// <summary>
-    /// Answers every Input dialog that opens while it lives: types the text and clicks the button.
+    /// Answers every dialog that opens while it lives: types the text into its box, if it has one,
+    /// and clicks the button.
     /// </summary>
     internal sealed class Answer : IDisposable
     {
