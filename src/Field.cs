@@ -230,7 +230,7 @@ namespace WinBot
       int days = -1;
       if (_dvalue > nullDate)
       {
-        DateTime year0 = DateTime.Now;
+        DateTime year0 = DateTime.Today;
         // Feb 29 is moved to Feb 28 in non-leap years, since a Feb 29 date cannot be built there.
         int day = (_dvalue.Month == 2 && _dvalue.Day == 29 && !DateTime.IsLeapYear(year0.Year)) ? 28 : _dvalue.Day;
         DateTime dvalue = new DateTime(year0.Year, _dvalue.Month, day);
@@ -240,8 +240,6 @@ namespace WinBot
         {
           dvalue = dvalue.AddYears(1);
         }
-        // year0 includes the time of day, so .Days truncates partial days: a birthday tomorrow at
-        // noon of today gives 0, not 1.
         days = (dvalue - year0).Days;
       }
       return days;

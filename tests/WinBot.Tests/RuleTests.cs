@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Xunit;
@@ -53,6 +54,17 @@ namespace WinBot.Tests
             Run("add", "Bob", "0501234567", "", "", "", "", "");
             Assert.Equal("Contact Bob already exists!", Run("add", "bob", "", "", "", "", "", ""));
             Assert.Equal("Phone \"+38(050)123-4567\" already exists!", Run("add", "--phone", "Bob", "+38(050)123-4567"));
+        }
+
+        [Fact]
+        public void Days_to_a_birthday_count_from_today()
+        {
+            Run("add", "Ann", "", DateTime.Today.AddDays(1).AddYears(-28).ToString("yyyy-MM-dd"), "", "", "", "");
+            Run("add", "Bob", "", DateTime.Today.AddDays(6).AddYears(-28).ToString("yyyy-MM-dd"), "", "", "", "");
+            Assert.Contains("(in 1 days)", Run("show", "Ann"));
+            string due = Run("show", "--birthdays", "5");
+            Assert.Contains("Contact: Ann", due);
+            Assert.DoesNotContain("Contact: Bob", due);
         }
 
         [Fact]
