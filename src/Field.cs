@@ -416,11 +416,9 @@ namespace WinBot
       
       foreach (string item in values_)
       {
-        // The raw item is compared before Create_element normalizes it, so a phone written
-        // differently from an existing one passes this check.
-        this.Exists(item, 1);
-
-        this.Add(Create_element(item));
+        // Create_element normalizes the item first, so a phone written differently from an
+        // existing one is still caught.
+        this.Append(Create_element(item));
       }
     }
 
@@ -431,8 +429,7 @@ namespace WinBot
       // Throws when the old value is missing, so the null check below only guards is_raise
       // behaviour.
       result = this.Exists(values, -1);
-      // Checking the raw new value against formatted values can miss duplicates for phones.
-      this.Exists(values_new, 1);
+      this.Exists(Create_element(values_new), 1);
 
       if (result != null)
       {

@@ -49,11 +49,14 @@ namespace WinBot.Tests
         }
 
         [Fact]
-        public void Add_refuses_a_second_contact_or_phone_of_the_same_value()
+        public void Add_and_change_refuse_a_second_contact_or_phone_of_the_same_value()
         {
-            Run("add", "Bob", "0501234567", "", "", "", "", "");
+            Run("add", "Bob", "0501234567, 0631234567", "", "", "", "", "");
             Assert.Equal("Contact Bob already exists!", Run("add", "bob", "", "", "", "", "", ""));
-            Assert.Equal("Phone \"+38(050)123-4567\" already exists!", Run("add", "--phone", "Bob", "+38(050)123-4567"));
+            Assert.Equal("Phone \"+38(050)123-4567\" already exists!", Run("add", "--phone", "Bob", "0501234567"));
+            Assert.Equal("Phone \"+38(063)123-4567\" already exists!", Run("change", "--phone", "Bob", "+38(050)123-4567", "0631234567"));
+            Assert.Equal("Phone \"+38(066)123-4567\" already exists!", Run("add", "Cid", "0661234567, 0661234567", "", "", "", "", ""));
+            Assert.Equal("+38(050)123-4567, +38(063)123-4567", bot.GetContact("Bob")["phones"]);
         }
 
         [Fact]
