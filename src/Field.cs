@@ -186,8 +186,8 @@ namespace WinBot
       DateTime dvalue = string.IsNullOrEmpty(value) ? nullDate : Get_date(value);
 
       // Keeps _value in step with _dvalue so the base Value and Is_search see the date as
-      // yyyy-MM-dd; an empty input leaves "1800-01-01" there.
-      _value = dvalue.ToString("yyyy-MM-dd");
+      // yyyy-MM-dd; no birthday leaves "" there.
+      _value = dvalue != nullDate ? dvalue.ToString("yyyy-MM-dd") : "";
 
       return dvalue;
     }

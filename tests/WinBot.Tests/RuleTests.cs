@@ -71,6 +71,15 @@ namespace WinBot.Tests
         }
 
         [Fact]
+        public void Search_finds_a_birth_year_but_not_a_missing_birthday()
+        {
+            Run("add", "Ann", "", "1990-05-17", "", "", "", "");
+            Run("add", "Cara", "0631112233", "", "", "", "", "");
+            Assert.DoesNotContain("Cara", Run("search", "180"));
+            Assert.Contains("Contact: Ann", Run("search", "1990"));
+        }
+
+        [Fact]
         public void Change_of_a_phone_or_email_replaces_the_old_value()
         {
             Run("add", "Bob", "0501234567, 0631234567", "", "bob@mail.com", "", "", "");
