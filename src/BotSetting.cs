@@ -318,8 +318,7 @@ namespace WinBot
       }
       else if (key == "display_lines")
       {
-        // Typed "str" although it is numeric, unlike number_of_days.
-        result = new string[4] { key, "str", this.Get_setting(key), "0>50" };
+        result = new string[4] { key, "int", this.Get_setting(key), "0>50" };
       }
       else
       {

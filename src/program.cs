@@ -660,6 +660,9 @@ namespace WinBot {
                 else if (key == "birthdays") {
                     paName.Visible = false;
                     paDays.Visible = true;
+                    // A setting's editor may have narrowed the shared box.
+                    nudDays.Maximum = 365;
+                    nudDays.Value = _botsetting.Number_of_days;
                 }
                 else if (key == "setting") {
 
@@ -697,10 +700,10 @@ namespace WinBot {
                     paName.Visible = false;
                     paDays.Visible = true;
 
-                    nudDays.Value = Convert.ToDecimal(res[2]);
                     var intv = res[3].Split('>');
                     nudDays.Minimum = Convert.ToDecimal(intv[0]);
                     nudDays.Maximum = Convert.ToDecimal(intv[1]);
+                    nudDays.Value = Convert.ToDecimal(res[2]);
 
                 }
                 else if (res[1] == "str") {

@@ -249,7 +249,7 @@ namespace WinBot.Tests
         }
 
         [Fact]
-        public void Setting_changes_the_language_and_a_flag()
+        public void Setting_changes_the_language_a_flag_and_a_number()
         {
             using (var w = new Window())
             {
@@ -263,6 +263,17 @@ namespace WinBot.Tests
                 Assert.StartsWith("Здравствуйте!", w.Bot.Parcer("hello"));
                 Assert.Contains("language = ru  - язык (en, ru, uk)", w.Bot.Parcer("show --setting"));
                 Assert.Equal(BotSetting.Display_Birthdays.Show, BotSetting.Instance.Display_birthdays);
+
+                w.Bot.Parcer(new[] { "setting", "--number_of_days", "160" });
+                w.Open("btnSetting_Click", "display_lines");
+                w.Get<NumericUpDown>("nudDays").Value = 5;
+                w.Click("btnSubmit_Click");
+                w.Open("btnShow_Click", "birthdays");
+                Assert.Equal(160m, w.Get<NumericUpDown>("nudDays").Value);
+                w.Open("btnSetting_Click", "display_lines");
+                w.Open("btnSetting_Click", "number_of_days");
+                Assert.Equal(160m, w.Get<NumericUpDown>("nudDays").Value);
+                Assert.Equal(5, BotSetting.Instance.Display_lines);
             }
         }
 
