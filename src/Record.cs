@@ -446,6 +446,8 @@ namespace WinBot
                 {
                     try
                     {                     
+                        if (data == null)
+                            data = _botsetting.Get_param(list_params, i, fields[i], false);
                         // Phones and emails come as comma lists, so each becomes a whole list.
                         if (i == 1)
                             phones = new Phones(data);
@@ -464,9 +466,9 @@ namespace WinBot
 
                         if (i > max_i)
                             break;
-                        // The next parameter is fetched only after the current one was built, so a
-                        // rejected value in the catch below causes the same index to be requested
-                        // again.
+                        // The next parameter is fetched only after the current one was built; a
+                        // value rejected at the prompt is cleared in the catch below, so the same
+                        // index is requested again.
                         data = _botsetting.Get_param(list_params, i, fields[i], false);
                     }
                     // Выход из режима INPUT
@@ -485,6 +487,7 @@ namespace WinBot
                         else
                         {
                             _Interface.Print(exc.Message);
+                            data = null;
                         }
                     }
                     // Для остальных ошибок - выход с возвратом текст ошибки

@@ -104,6 +104,18 @@ namespace WinBot.Tests
         }
 
         [Fact]
+        public void Change_asks_again_for_a_rejected_typed_value()
+        {
+            Run("add", "Bob", "0501234567", "", "", "", "", "");
+            using (var answer = new Answer("OK", "abc", "0661234567", "/q"))
+            {
+                Assert.Equal("Ok", Run("change", "Bob"));
+                Assert.Equal(3, answer.Count);
+            }
+            Assert.Equal("+38(066)123-4567", bot.GetContact("Bob")["phones"]);
+        }
+
+        [Fact]
         public void A_missing_contact_or_unknown_command_or_key_answers_its_message()
         {
             Assert.Equal("Contact Bob not found!", Run("delete", "Bob"));

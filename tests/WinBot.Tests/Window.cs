@@ -81,22 +81,22 @@ namespace WinBot.Tests
     }
 
     /// <summary>
-    /// Answers every dialog that opens while it lives: types the text into its box, if it has one,
-    /// and clicks the button.
+    /// Answers every dialog that opens while it lives: types the next text into its box, if it has
+    /// one (the last text again once they run out), and clicks the button.
     /// </summary>
     internal sealed class Answer : IDisposable
     {
         public int Count;
         private readonly Timer timer = new Timer() { Interval = 50 };
 
-        public Answer(string button, string text = "")
+        public Answer(string button, params string[] texts)
         {
             timer.Tick += (s, e) =>
             {
                 Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
                 if (dialog == null) return;
                 Count++;
-                foreach (TextBox box in dialog.Controls.OfType<TextBox>()) box.Text = text;
+                foreach (TextBox box in dialog.Controls.OfType<TextBox>()) box.Text = texts.Length > 0 ? texts[Math.Min(Count, texts.Length) - 1] : "";
                 dialog.Controls.OfType<Button>().First(b => b.Text == button).PerformClick();
             };
             timer.Start();
