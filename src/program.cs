@@ -457,6 +457,7 @@ namespace WinBot {
             btnSetting.Enabled = true;
             btnSave.Enabled = true;
 
+            paName.Visible = true;
             paBirthDate.Visible = true;
             paPhones.Visible = true;
 

@@ -286,6 +286,8 @@ namespace WinBot.Tests
                 w.Bot.Parcer(new[] { "setting", "--language", "uk" });
                 w.Open("btnSave_Click");
                 w.Click("btnSubmit_Click");
+                w.Open("btnAdd_Click");
+                Assert.True(w.Get<TextBox>("tbName").Visible);
             }
             Assert.True(File.Exists(Path.Combine(Save, "AddressBook.json")));
             Restart();
