@@ -94,9 +94,9 @@ namespace WinBot
     {
       string strippedPhone = Utils.Sanitize_phone_number(value);
 
-      // Accepts exactly 10 digits, or 11 or 12 digits with an optional leading plus, matched
-      // against the stripped value.
-      System.Text.RegularExpressions.Regex validStripPhone = new System.Text.RegularExpressions.Regex(@"(\b\d{10}\b)|(\+?\d{11}\b)|(\+?\d{12}\b)");
+      // Accepts 10, 11 or 12 digits with an optional leading plus, matched against the whole
+      // stripped value.
+      System.Text.RegularExpressions.Regex validStripPhone = new System.Text.RegularExpressions.Regex(@"^\+?(\d{10}|\d{11}|\d{12})$");
 
       if (validStripPhone.IsMatch(strippedPhone))
       {

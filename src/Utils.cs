@@ -167,8 +167,8 @@ namespace WinBot
                     }
                     else
                     {
-                        result = _phone.Substring(0, 2) + "-" + _phone.Substring(2, 3) 
-                            + "-" + split(_phone.Substring(5));
+                        result = _phone.Substring(0, 4) + "-" + _phone.Substring(4, 3) 
+                            + "-" + split(_phone.Substring(7));
                     }
                 }
                 else if (_phone[1] == '3')
@@ -385,25 +385,20 @@ namespace WinBot
 
             Dictionary<string, double> scores = new Dictionary<string, double>();
             List<string> result = new List<string>();
-            int count = 0;
             foreach (var x in possibilities)
             {
-                // Scanning stops once n entries pass the cutoff, so the result holds the first n
-                // qualifying entries in input order, ranked, not the n best across the whole list.
-                if (count >= n)
-                    break;
+                // Every entry is scored, so the result holds the n best across the whole list.
                 double score = FindSimilarity(word, x);
                 if (score >= cutoff)
                 {
                     // A duplicate in possibilities that passes the cutoff makes Dictionary.Add
                     // throw ArgumentException.
                     scores.Add(x, score);
-                    count += 1;
                 }
             }
-            // Repeated max extraction sorts by descending score; the strict "<" keeps the
-            // earlier-enumerated entry when scores tie.
-            while (scores.Count > 0)
+            // Repeated max extraction sorts by descending score and stops after n; the strict "<"
+            // keeps the earlier-enumerated entry when scores tie.
+            while (scores.Count > 0 && result.Count < n)
             {
                 double maximum = -1.0;
                 string item = "";
