@@ -236,7 +236,7 @@ namespace WinBot
                     if (_index / _chunk_size != _chunk_num)
                     {
                         yield return last;
-                        _chunk_num += 1;
+                        _chunk_num = _index / _chunk_size;
                         last = "";
                     }
                 }

@@ -200,7 +200,7 @@ namespace WinBot
           if (_chunk_size > 0 && _index / _chunk_size != _chunk_num)
           {
             yield return part;
-            _chunk_num++;
+            _chunk_num = _index / _chunk_size;
             part = "";
           }
         }
