@@ -447,8 +447,8 @@ namespace WinBot
     public virtual Field Update(string values, string values_new)
     {
       // Looked up twice in a row, once here and again inside Update(Field, string); both throw
-      // when the value is missing.
-      Field updaterecord = this.Exists(values, -1);
+      // when the value is missing. The old value is normalized first, as in Append.
+      Field updaterecord = this.Exists(Create_element(values), -1);
 
       return Update(updaterecord, values_new);
     }
@@ -466,13 +466,13 @@ namespace WinBot
 
     public virtual void Delete(string values)
     {
-      // Each item must exist or an exception stops the loop, leaving earlier items already
-      // deleted.
+      // Each item, normalized as in Append (an empty one, which no phone is built from, as it is),
+      // must exist or an exception stops the loop, leaving earlier items already deleted.
       string[] values_ = values.Replace(" ", "").Split(',');
 
       foreach (string item in values_)
       {
-        Field deleterecord = this.Exists(item, -1);
+        Field deleterecord = this.Exists(item.Length > 0 ? Create_element(item).Value : item, -1);
         Remove(deleterecord);
       }
     }

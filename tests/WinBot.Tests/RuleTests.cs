@@ -80,15 +80,17 @@ namespace WinBot.Tests
         }
 
         [Fact]
-        public void Change_of_a_phone_or_email_replaces_the_old_value()
+        public void Change_or_delete_of_a_phone_or_email_finds_the_old_value_as_typed()
         {
-            Run("add", "Bob", "0501234567, 0631234567", "", "bob@mail.com", "", "", "");
+            Run("add", "Bob", "0501234567, 0631234567, 0671112233", "", "bob@mail.com", "", "", "");
             Assert.Equal("Ok", bot.Parcer("change --phone Bob \"+38(050)123-4567\" 0661234567"));
             Assert.Equal("Ok", bot.Parcer("change --email Bob bob@mail.com bob@post.com"));
             Assert.Equal("Phone \"+38(011)111-1111\" not found!", Run("change", "--phone", "Bob", "+38(011)111-1111", "0671234567"));
+            Assert.Equal("Ok", Run("change", "--phone", "Bob", "0631234567", "0681234567"));
+            Assert.Equal("Ok", Run("delete", "--phone", "Bob", "067 111 22 33"));
 
             var bob = bot.GetContact("Bob");
-            Assert.Equal("+38(066)123-4567, +38(063)123-4567", bob["phones"]);
+            Assert.Equal("+38(066)123-4567, +38(068)123-4567", bob["phones"]);
             Assert.Equal("bob@post.com", bob["emails"]);
         }
 
