@@ -531,8 +531,7 @@ namespace WinBot
             ab_json.records = records.ToArray();
 
             var options = new JsonSerializerOptions { WriteIndented = true };
-            string json = JsonSerializer.Serialize(ab_json, options);
-            return json;
+            return JsonSerializer.Serialize(ab_json, options);
         }
 
         public void Save_json(

@@ -124,8 +124,7 @@ namespace WinBot
                 // The first parameter, or "" when there are none, is passed as the setting to
                 // show.
                 String s = (list_params.Length > 0) ? list_params[0] : "";
-                String result = _Interface.Display_setting(_botsetting, command, s, list_params);
-                return result;
+                return _Interface.Display_setting(_botsetting, command, s, list_params);
             }
             // Settings changes are applied in memory only. They reach disk through a save command
             // or Save_classes.
@@ -186,8 +185,7 @@ namespace WinBot
             // handler, e.g. "delete --birthday".
             if (!keys_dict.TryGetValue(command, out Dictionary<string, Object> keys) || !keys.TryGetValue(com_key, out Object fnNext))
             {
-                String s = _botsetting.Get_message("bad_key_com").Replace("{key}", com_key).Replace("{command}", command);
-                return s;
+                return _botsetting.Get_message("bad_key_com").Replace("{key}", com_key).Replace("{command}", command);
             }
             
             try

@@ -424,11 +424,9 @@ namespace WinBot
 
     public virtual Field Update(Field values, string values_new)
     {
-      Field result = null;
-
       // Throws when the old value is missing, so the null check below only guards is_raise
       // behaviour.
-      result = this.Exists(values, -1);
+      Field result = this.Exists(values, -1);
       this.Exists(Create_element(values_new), 1);
 
       if (result != null)

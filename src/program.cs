@@ -232,15 +232,13 @@ namespace WinBot {
             }
             Action_Prepare(list_param, cbKey.Text, name);
 
-            DialogResult dlg = Action_Execute(list_param.ToArray());
-            return dlg;
+            return Action_Execute(list_param.ToArray());
         }
 
         private DialogResult Action_Change() {
             List<string> list_param = ["change"];
             Action_Prepare(list_param, cbKey.Text, cbName.Text, true);
-            DialogResult dlg = Action_Execute(list_param.ToArray());
-            return dlg;
+            return Action_Execute(list_param.ToArray());
         }
 
         private DialogResult Action_Delete() {
@@ -258,15 +256,13 @@ namespace WinBot {
                 list_param.Add(cbName.Text);
             }
 
-            DialogResult dlg = Action_Execute(list_param.ToArray());
-            return dlg;
+            return Action_Execute(list_param.ToArray());
         }
 
         private DialogResult Action_Search() {
             List<string> list_param = ["search", tbSearchMask.Text];
 
-            DialogResult dlg = Action_Execute(list_param.ToArray());
-            return dlg;
+            return Action_Execute(list_param.ToArray());
         }
 
         private DialogResult Action_Show() {
@@ -283,14 +279,12 @@ namespace WinBot {
                 else if (cbKey.Text == "setting") list_param.Add(cbName.Text);
             }
 
-            DialogResult dlg = Action_Execute(list_param.ToArray());
-            return dlg;
+            return Action_Execute(list_param.ToArray());
         }
 
         private DialogResult Action_Setting() {
             List<string> list_param = ["setting"];
             list_param.Add("--" + cbKey.Text);
-            // Edit
             if (paOnOff.Visible) {
                 // Boolean settings are sent as "1" or "0", matching how res[2] is read when the
                 // setting is loaded.
@@ -302,16 +296,14 @@ namespace WinBot {
                 list_param.Add(cbName.Text);
             }
 
-            DialogResult dlg = Action_Execute(list_param.ToArray());
-            return dlg;
+            return Action_Execute(list_param.ToArray());
         }
 
         private DialogResult Action_Save() {
             List<string> list_param = ["save"];
             if (cbKey.Text != "") list_param.Add("--" + cbKey.Text);
 
-            DialogResult dlg = Action_Execute(list_param.ToArray());
-            return dlg;
+            return Action_Execute(list_param.ToArray());
         }
 
         private void cbBirthdate_CheckedChanged(object sender, EventArgs e) {
