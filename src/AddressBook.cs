@@ -441,19 +441,19 @@ namespace WinBot
             }
             else if (key == "birthdays")
             {
-                int is_days;
+                int days;
                 // A non-numeric or missing day count falls back to Number_of_days; Convert.ToInt32
                 // can still throw if the value is out of int range.
                 if (list_params != null && list_params.Length > 0 && Utils.IsDecimal(list_params[0]))
                 {
-                    is_days = Convert.ToInt32(list_params[0]);
+                    days = Convert.ToInt32(list_params[0]);
                 }
                 else
                 {
-                    is_days = _botsetting.Number_of_days;
+                    days = _botsetting.Number_of_days;
                 }
 
-                last = View_birthdays(is_days);
+                last = View_birthdays(days);
             }
             else
             {

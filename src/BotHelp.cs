@@ -89,7 +89,7 @@ namespace WinBot
               break;
 
             case JsonTokenType.String:
-              string? commandString = reader.GetString() ?? "";
+              string commandString = reader.GetString() ?? "";
               commandList.Add(commandString);
               break;
 
@@ -124,12 +124,12 @@ namespace WinBot
     {
       string result = "";
 
-      string lG = _botsetting.Language;
+      string language = _botsetting.Language;
       // Falls back to English when the current language has no help.
-      if (!Help_dict.ContainsKey(lG))
-        lG = "en";
+      if (!Help_dict.ContainsKey(language))
+        language = "en";
 
-      if (Help_dict.TryGetValue(lG, out var commandDict))
+      if (Help_dict.TryGetValue(language, out var commandDict))
       {
         if (command.Length == 0 && key.Length == 0)
         {
@@ -176,16 +176,16 @@ namespace WinBot
     public IEnumerable<string> View_help_iter()
     {
 
-      string lG = _botsetting.Language;
+      string language = _botsetting.Language;
       int _chunk_size = _botsetting.Display_lines;
       int _chunk_num = 0;
       // Starts at 1, so the first chunk closes one line earlier; with size 10 and entries of 4
       // lines, _index runs 5, 9, 13 and the first chunk closes at 13.
       int _index = 1;
-      if (!Help_dict.ContainsKey(lG))
-        lG = "en";
+      if (!Help_dict.ContainsKey(language))
+        language = "en";
 
-      if (Help_dict.TryGetValue(lG, out var commandDict))
+      if (Help_dict.TryGetValue(language, out var commandDict))
       {
         string part = "";
         foreach (var item in commandDict)

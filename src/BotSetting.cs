@@ -475,11 +475,11 @@ namespace WinBot
   }// class BotSetting
 
 
-  class Settins
+  class Settings
   {
     public Settings_Rec[] settings { get; set; }
 
-    public Settins()
+    public Settings()
     {
       settings = Array.Empty<Settings_Rec>();
     }

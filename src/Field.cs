@@ -493,7 +493,7 @@ namespace WinBot
     {
       // List keys map to keys in the message file; the English fallbacks below are reached only
       // for keys outside this map.
-      Dictionary<string, string> tt = new Dictionary<string, string>
+      Dictionary<string, string> messageKeys = new Dictionary<string, string>
       {
         ["value_no"] = "phone_no",
         ["value_ex"] = "phone_ex",
@@ -501,7 +501,7 @@ namespace WinBot
       };
 
       string mesKey;
-      if (tt.TryGetValue(key, out mesKey))
+      if (messageKeys.TryGetValue(key, out mesKey))
         return _botsetting.Get_message(mesKey).Replace("{value}", value);
 
       switch (key)
@@ -536,7 +536,7 @@ namespace WinBot
 
     protected override string Get_message(string key, string value)
     {
-      Dictionary<string, string> tt = new Dictionary<string, string>
+      Dictionary<string, string> messageKeys = new Dictionary<string, string>
       {
         ["value_no"] = "email_no",
         ["value_ex"] = "email_ex",
@@ -544,7 +544,7 @@ namespace WinBot
       };
 
       string mesKey;
-      if (tt.TryGetValue(key, out mesKey))
+      if (messageKeys.TryGetValue(key, out mesKey))
         return _botsetting.Get_message(mesKey).Replace("{value}", value);
       
       switch (key)
