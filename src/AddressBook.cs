@@ -563,8 +563,8 @@ namespace WinBot
             }
 
             string jsonString = System.IO.File.ReadAllText(filename, Encoding.UTF8);
-            // IncludeFields is required here because Addr_Book_Json and Rec_Json hold their data
-            // in fields such as records and name.
+            // IncludeFields also reads public fields; Addr_Book_Json and Rec_Json hold their data
+            // in properties such as records and name, which are read either way.
             var options = new JsonSerializerOptions { IncludeFields = true };
 
             Addr_Book_Json ab_json = JsonSerializer.Deserialize<Addr_Book_Json>(jsonString, options);

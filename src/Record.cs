@@ -269,8 +269,8 @@ namespace WinBot
                 result = sep_line + "\n";
             result += "Contact: " + Name_rec.Value;
             int dtb = Birthday_rec.Days_to_Birthday();
-            // A negative day count hides the birthday line; presumably an empty birthday produces
-            // such a value.
+            // A negative day count hides the birthday line; Days_to_Birthday gives -1 for an empty
+            // birthday.
             if (dtb >= 0)
             {
                 string bd_days = _botsetting.Get_message("bd_days").Replace("{dtb}", dtb.ToString());
