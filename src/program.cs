@@ -306,22 +306,22 @@ namespace WinBot {
             return Action_Execute(list_param.ToArray());
         }
 
-        private void cbBirthdate_CheckedChanged(object sender, EventArgs e) {
+        private void chBirthdate_Click(object sender, EventArgs e) {
             dtBirthdate.Enabled = chBirthdate.Checked;
         }
-        private void cbPhones_CheckedChanged(object sender, EventArgs e) {
+        private void chPhones_Click(object sender, EventArgs e) {
             tbPhones.Enabled = chPhones.Checked;
         }
-        private void cbEmails_CheckedChanged(object sender, EventArgs e) {
+        private void chEmails_Click(object sender, EventArgs e) {
             tbEmails.Enabled = chEmails.Checked;
         }
-        private void cbFullname_CheckedChanged(object sender, EventArgs e) {
+        private void chFullname_Click(object sender, EventArgs e) {
             tbFullname.Enabled = chFullname.Checked;
         }
-        private void cbAddress_CheckedChanged(object sender, EventArgs e) {
+        private void chAddress_Click(object sender, EventArgs e) {
             tbAddress.Enabled = chAddress.Checked;
         }
-        private void cbNotes_CheckedChanged(object sender, EventArgs e) {
+        private void chNotes_Click(object sender, EventArgs e) {
             tbNotes.Enabled = chNotes.Checked;
         }
 
@@ -1109,7 +1109,7 @@ namespace WinBot {
             chPhones.TabIndex = 7;
             chPhones.Text = "Phones";
             chPhones.UseVisualStyleBackColor = true;
-            chPhones.Click += cbPhones_CheckedChanged;
+            chPhones.Click += chPhones_Click;
             // 
             // chEmails
             // 
@@ -1121,7 +1121,7 @@ namespace WinBot {
             chEmails.TabIndex = 7;
             chEmails.Text = "Emails";
             chEmails.UseVisualStyleBackColor = true;
-            chEmails.Click += cbEmails_CheckedChanged;
+            chEmails.Click += chEmails_Click;
             // 
             // paFull
             // 
@@ -1147,7 +1147,7 @@ namespace WinBot {
             chNotes.TabIndex = 11;
             chNotes.Text = "Note";
             chNotes.UseVisualStyleBackColor = true;
-            chNotes.Click += cbNotes_CheckedChanged;
+            chNotes.Click += chNotes_Click;
             // 
             // chAddress
             // 
@@ -1159,7 +1159,7 @@ namespace WinBot {
             chAddress.TabIndex = 12;
             chAddress.Text = "Address";
             chAddress.UseVisualStyleBackColor = true;
-            chAddress.Click += cbAddress_CheckedChanged;
+            chAddress.Click += chAddress_Click;
             // 
             // chFullname
             // 
@@ -1171,7 +1171,7 @@ namespace WinBot {
             chFullname.TabIndex = 13;
             chFullname.Text = "Full Name";
             chFullname.UseVisualStyleBackColor = true;
-            chFullname.Click += cbFullname_CheckedChanged;
+            chFullname.Click += chFullname_Click;
             // 
             // tbNotes
             // 
@@ -1216,7 +1216,7 @@ namespace WinBot {
             chBirthdate.TabIndex = 7;
             chBirthdate.Text = "BirthDate";
             chBirthdate.UseVisualStyleBackColor = true;
-            chBirthdate.Click += cbBirthdate_CheckedChanged;
+            chBirthdate.Click += chBirthdate_Click;
             // 
             // dtBirthdate
             // 
